@@ -153,6 +153,7 @@ public class FAtomType : System.Windows.Forms.Form
 
 	private void bnOK_Click(object sender, System.EventArgs e)
 	{
+		ExitCode = true;
 		Close();
 	}
 

@@ -151,7 +151,6 @@ namespace TDE
             // 
             // cmdHelp
             // 
-            this.cmdHelp.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.cmdHelp.Location = new System.Drawing.Point(504, 384);
             this.cmdHelp.Name = "cmdHelp";
             this.cmdHelp.TabIndex = 3;

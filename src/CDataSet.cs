@@ -1,0 +1,13 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Opaque block matching the native type, whose size is not known here; use it only through
+/// pointers.
+/// </summary>
+[NativeCppClass, StructLayout(LayoutKind.Sequential), UnsafeValueType]
+internal struct CDataSet
+{
+	// Fields
+	private long data;
+}
