@@ -63,22 +63,42 @@ namespace TDE
 		}
 
 		/// <summary>
-		/// A regular ring of n atoms with anchorA as its lowest corner, or centred on Anchor on empty
-		/// space. Corners on existing atoms use them; a benzene ring alternates double and single
-		/// bonds from its first atom.
+		/// A regular ring of n atoms, centred on Anchor on empty space; on anchorA it has that atom as
+		/// a corner and grows away from the atom's bonds (upward from a lone atom). Corners on
+		/// existing atoms use them; a benzene ring alternates double and single bonds from its first
+		/// atom.
 		/// </summary>
 		private void PlaceRing(int n, bool benzene)
 		{
 			double r = BondLength / (2 * Math.Sin(Math.PI / n));
-			double cy = anchorA != null ? Anchor.Y - r : Anchor.Y;
+			double ux = 0, uy = 0;
+			for (Btype* bond = Module1.FirstBond(); bond != null; bond = Module1.NextBond(bond))
+			{
+				Atype* other = Module1.BondAtom(bond, 0) == anchorA ? Module1.BondAtom(bond, 1)
+					: Module1.BondAtom(bond, 1) == anchorA ? Module1.BondAtom(bond, 0) : null;
+				if (other != null)
+				{
+					ux += Anchor.X - Module1.AtomPos(other).X;
+					uy += Anchor.Y - Module1.AtomPos(other).Y;
+				}
+			}
+			if (anchorA != null && ux == 0 && uy == 0)
+				uy = -1;
+			double length = Math.Sqrt(ux * ux + uy * uy), cx = Anchor.X, cy = Anchor.Y, start = Math.PI / 2;
+			if (length != 0)
+			{
+				cx += r * ux / length;
+				cy += r * uy / length;
+				start = Math.Atan2(-uy, -ux);
+			}
 			Atype* first = null, previous = null;
 			for (int i = 0; i <= n; i++)
 			{
 				Atype* atom = first;
 				if (i < n)
 				{
-					double angle = Math.PI / 2 + 2 * Math.PI * i / n;
-					int x = (int)Math.Round(Anchor.X + r * Math.Cos(angle)), y = (int)Math.Round(cy + r * Math.Sin(angle));
+					double angle = start + 2 * Math.PI * i / n;
+					int x = (int)Math.Round(cx + r * Math.Cos(angle)), y = (int)Math.Round(cy + r * Math.Sin(angle));
 					atom = Module1.FindAtom(x, y);
 					if (atom == null)
 						atom = Module1.NewAtom(x, y);
