@@ -150,6 +150,15 @@ internal static unsafe class Module1
 	public static void SetBondOrder(Btype* bond, int order) { ((BondRec*)bond)->order = order; }
 
 	/// <summary>
+	/// The atom that the bond joins to atom, or null when the bond does not touch it.
+	/// </summary>
+	public static Atype* OtherAtom(Btype* bond, Atype* atom)
+	{
+		BondRec* b = (BondRec*)bond;
+		return (Atype*)(b->a == (AtomRec*)atom ? b->b : b->b == (AtomRec*)atom ? b->a : null);
+	}
+
+	/// <summary>
 	/// The bond that x, y is on, or null.
 	/// </summary>
 	public static Btype* FindBond(int x, int y)
@@ -211,12 +220,7 @@ internal static unsafe class Module1
 		bool[] inUse = new bool[10];
 		StringBuilder text = new StringBuilder();
 
-		// The atom that bond j joins to a, or null when j does not touch a.
-		AtomRec* Other(int j, AtomRec* a)
-		{
-			BondRec* b = (BondRec*)bondList[j];
-			return b->a == a ? b->b : b->b == a ? b->a : null;
-		}
+		AtomRec* Other(int j, AtomRec* a) { return (AtomRec*)OtherAtom((Btype*)bondList[j], (Atype*)a); }
 
 		void Classify(AtomRec* a)
 		{

@@ -74,8 +74,7 @@ namespace TDE
 			double ux = 0, uy = 0;
 			for (Btype* bond = Module1.FirstBond(); bond != null; bond = Module1.NextBond(bond))
 			{
-				Atype* other = Module1.BondAtom(bond, 0) == anchorA ? Module1.BondAtom(bond, 1)
-					: Module1.BondAtom(bond, 1) == anchorA ? Module1.BondAtom(bond, 0) : null;
+				Atype* other = Module1.OtherAtom(bond, anchorA);
 				if (other != null)
 				{
 					ux += Anchor.X - Module1.AtomPos(other).X;
