@@ -44,14 +44,14 @@ internal static unsafe class Module1
 	/// A handle points at a native block whose first 8 bytes count the handles that share it. Target
 	/// takes source's block and releases the one it held.
 	/// </summary>
-	internal static void bcg(NativeHandle* target, NativeHandle* source)
+	internal static void AssignHandle(NativeHandle* target, NativeHandle* source)
 	{
 		long* block = *(long**)source;
 		if (block == *(long**)target)
 			return;
 		if (block != null)
 			(*block)++;
-		bcf(target);
+		ReleaseHandle(target);
 		*(long**)target = block;
 	}
 
@@ -59,7 +59,7 @@ internal static unsafe class Module1
 	/// Drops the handle's count on its block, frees the block when no handle is left and zeroes the
 	/// handle.
 	/// </summary>
-	internal static void bcf(NativeHandle* handle)
+	internal static void ReleaseHandle(NativeHandle* handle)
 	{
 		long* block = *(long**)handle;
 		if (block == null)

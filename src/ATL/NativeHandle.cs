@@ -17,13 +17,13 @@ namespace ATL
 		[SpecialName]
 		public static unsafe void Assign(NativeHandle* target, NativeHandle* source)
 		{
-			Module1.bcg(target, source);
+			Module1.AssignHandle(target, source);
 		}
 
 		[SpecialName]
 		public static unsafe void Release(NativeHandle* handle)
 		{
-			Module1.bcf(handle);
+			Module1.ReleaseHandle(handle);
 		}
 	}
 }
