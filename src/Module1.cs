@@ -37,7 +37,7 @@ internal static unsafe class Module1
 
 	static Module1()
 	{
-		d.ModuleUninitializer._ModuleUninitializer.AddHandler((sender, e) => FreeAll());
+		CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler((sender, e) => FreeAll());
 	}
 
 	/// <summary>

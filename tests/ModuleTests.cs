@@ -4,7 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters.Binary;
 using ATL;
-using d;
+using CrtImplementationDetails;
 using Xunit;
 
 // Module1's lists are process-wide, so no two tests run at once.
@@ -42,8 +42,8 @@ public unsafe class ModuleTests
 	{
 		ModuleLoadExceptionHandlerException e = new ModuleLoadExceptionHandlerException("load failed",
 			new InvalidOperationException("primary"), new ArgumentException("nested"));
-		Assert.Equal("\nd.ModuleLoadExceptionHandlerException: load failed\n--- Start of primary exception ---\n"
-			+ "System.InvalidOperationException: primary\n--- End of primary exception ---\n\n"
+		Assert.Equal("\nCrtImplementationDetails.ModuleLoadExceptionHandlerException: load failed\n"
+			+ "--- Start of primary exception ---\nSystem.InvalidOperationException: primary\n--- End of primary exception ---\n\n"
 			+ "--- Start of nested exception ---\nSystem.ArgumentException: nested\n--- End of nested exception ---\n", e.ToString());
 		Assert.Contains("---\n\n--- End of primary exception", new ModuleLoadExceptionHandlerException("m", null, null).ToString());
 

@@ -6,7 +6,7 @@ using System.Security;
 using System.Security.Permissions;
 using System.Threading;
 
-namespace d
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Process-wide stack of cleanup handlers run on domain unload or process exit. Stack

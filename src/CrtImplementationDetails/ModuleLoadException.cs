@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 
-namespace d
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Raised when a C++ module fails to load. Nested is the message prefix for a later failure

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Security;
 using System.Security.Permissions;
 
-namespace d
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Carries the primary load failure as InnerException and a second exception raised while
