@@ -53,10 +53,10 @@ public class FAtomType : System.Windows.Forms.Form
 				return;
 			}
 			finally {
-				base.Dispose( true );;				
+				base.Dispose( true );				
 			}			
 		} 
-		base.Dispose( false );;		
+		base.Dispose( false );		
 	}
 	
 	private void OnDestroy()

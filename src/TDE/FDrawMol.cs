@@ -87,10 +87,10 @@ namespace TDE
                 }
                 finally
                 {
-                    base.Dispose(disposing); ;
+                    base.Dispose(disposing);
                 }
             }
-            base.Dispose(false);;
+            base.Dispose(false);
 		}
 
         private void OnDestroy()
@@ -259,9 +259,9 @@ namespace TDE
             cmdHelp.Top = ClientSize.Height - 8 - cmdHelp.Height;
             checkSub.Top = ClientSize.Height - 8 - cmdHelp.Height;
             cmdHelp.Left = ClientSize.Width - 8 - cmdHelp.Width;
-            bnErase.Left = cmdHelp.Left - 8 - bnErase.Width; ;
-            bnCancel.Left = bnErase.Left - 8 - bnCancel.Width; ;
-            bnOK.Left = bnCancel.Left - 8 - bnOK.Width; ;
+            bnErase.Left = cmdHelp.Left - 8 - bnErase.Width;
+            bnCancel.Left = bnErase.Left - 8 - bnCancel.Width;
+            bnOK.Left = bnCancel.Left - 8 - bnOK.Width;
         }
 
         private void toolBarMain_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
