@@ -31,7 +31,6 @@ namespace CrtImplementationDetails
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
-                RuntimeHelpers.PrepareConstrainedRegions();
                 Monitor.Enter(_lock, ref lockTaken);
                 // Preparing the delegate now lets it run later in the unload path without being
                 // compiled then.
@@ -62,7 +61,6 @@ namespace CrtImplementationDetails
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
-                RuntimeHelpers.PrepareConstrainedRegions();
                 Monitor.Enter(_lock, ref lockTaken);
                 IEnumerator enumerator = GetEnumerator();
 
