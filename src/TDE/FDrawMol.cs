@@ -267,8 +267,8 @@ namespace TDE
         private void toolBarMain_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
         {
             // Only the clicked button toggles and the others are released, so at most one of 5, 6,
-            // B is pushed. The count 3 must match Buttons.
-            for (int i = 0; i < 3; i++)
+            // B is pushed.
+            for (int i = 0; i < toolBarMain.Buttons.Count; i++)
             {
                 if (toolBarMain.Buttons[i] != e.Button)
                 {
