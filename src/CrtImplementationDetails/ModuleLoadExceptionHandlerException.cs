@@ -45,10 +45,8 @@ namespace CrtImplementationDetails
 			object[] args = new object[4];
 			args[0] = base.GetType();
 			args[1] = (base.Message == null) ? string.Empty : base.Message;
-			string a = (base.InnerException == null) ? string.Empty : base.InnerException.ToString();
-			string b = (this.NestedException == null) ? string.Empty : this.NestedException.ToString();
-			args[2] = (a == null) ? string.Empty : a;
-			args[3] = (b == null) ? string.Empty : b;
+			args[2] = base.InnerException?.ToString() ?? string.Empty;
+			args[3] = this.NestedException?.ToString() ?? string.Empty;
 			return string.Format(formatString, args);
 		}
 
